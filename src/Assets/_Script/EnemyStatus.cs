@@ -1,0 +1,40 @@
+using UnityEngine;
+
+
+/// <summary>
+/// enemyのデータをアサインさせる
+/// </summary>
+public class EnemyStatus : MonoBehaviour
+{
+    #region enum
+     public enum CHARA_CTER
+        {
+            ROUNIN,     //浪人
+            BURAIKAN,   //武蔵
+        };
+
+        public enum NOW_KAMAE
+        {
+            NONE,
+            ZAN,
+            HARAI,
+            TUKI,
+            WALK,
+            DAMAGE,
+            SPECIAL,
+        };
+    #endregion
+
+    /// <summary>
+    /// 行動定義
+    /// </summary>
+    public NOW_KAMAE[] kamaes;
+
+
+
+
+        public CHARA_CTER animeName;//キャラクター名
+	    public float speed = 1.0f;//移動
+	    public float power = 1.0f;//攻撃力
+	    public float Gard = 1.0f;//防架対象
+}

@@ -1,0 +1,76 @@
+using UnityEngine;
+
+public class ButtonEffectMove : MonoBehaviour {
+
+    int scene;
+    static int oldTap = -1;
+	// Use this for initialization
+	void Start () {
+        transform.rotation = Quaternion.Euler(0, 0, Random.Range(0,360));
+
+        UISprite baseN = GetComponent<UISprite>();
+        //前回と同じ画像は出さない
+        while (true) {
+            int rand = Random.Range(0, 3);
+            if (rand == oldTap) {
+            }
+            else {
+                oldTap = rand;
+                break;
+            }
+        }
+        switch (oldTap) {
+            case 0:
+                baseN.spriteName = "effect_tap1";
+                break;
+            case 1:
+                baseN.spriteName = "effect_tap2";
+                break;
+            case 2:
+                baseN.spriteName = "effect_tap3";
+                break;
+            case 3:
+                baseN.spriteName = "effect_tap4";
+                break;
+        }
+	}
+
+    public void setPoint(Transform tra) {
+        transform.parent = tra;
+        transform.localScale = new Vector3(0,0,0);
+        transform.localPosition = new Vector3(0, 0, 0);
+    }
+
+	// Update is called once per frame
+	void Update () {
+        if (scene == 0) {
+            float play = Time.fixedDeltaTime * 6;
+            Vector3 pos = transform.localScale;
+            if (pos.x == 0) {
+                SoundManager.main.Play(SoundManager.SOUND_TYPE.button5);
+            }
+            pos.x += play;
+            pos.y += play;
+            pos.z += play;
+            transform.localScale = pos;
+            
+            if (transform.localScale.x > 1) {
+                scene = 1;
+                return;
+            }
+        } else if (scene == 1) {
+            float play = Time.fixedDeltaTime * 6;
+            Vector3 pos = transform.localScale;
+
+            pos.x -= play;
+            pos.y -= play;
+            pos.z -= play;
+
+            transform.localScale = pos;
+
+            if (transform.localScale.x < 0) {
+                Destroy(this.gameObject);
+            }
+        }
+	}
+}
