@@ -1,0 +1,8 @@
+using UnityEngine;
+
+//リストの一行分の表示
+public class ViewLabels : MonoBehaviour
+{
+    public UILabel[] labels;
+    public UISprite[] sprites;
+}
