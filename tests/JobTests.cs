@@ -139,6 +139,9 @@ public class JobTests
         Assert.True(Game.Obj("HighScore").activeSelf);
         Assert.Equal("rankname_011", Game.SpriteOf("Rank1"));
         Assert.True(Game.Obj("Review").activeSelf);
+        int cries = SaveLoad.MySystemData.getDeadVoicePar(true);
+        Assert.True(cries >= 1);
+        Assert.Equal(("num_0", "num_" + cries), (Game.SpriteOf("DeadBefore/Digit0"), Game.SpriteOf("DeadAfter/Digit0")));
         var saved = ASerialize.Load<SaveSystemData>(SaveSystemData.THIS_TAG);
         Assert.Equal((1, 1, 6), (saved.getHighScore(), saved.getDeadNum(), saved.getPlayNum()));
 

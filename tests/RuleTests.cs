@@ -7,6 +7,14 @@ using Xunit;
 public class RuleTests
 {
     [Fact]
+    public void Clicks_hurry_the_logo_and_the_fade_into_the_title_menu()
+    {
+        Game.Start("logo");
+        for (int i = 0; i < 20 && Engine.Scene != "titleStart"; i++) Game.Run("click", "wait 0.1");
+        Assert.Equal("titleStart", Engine.Scene);
+    }
+
+    [Fact]
     public void A_wrong_stance_buzzes_shakes_costs_SP_hurries_the_enemy_and_kills_nobody()
     {
         string lit = Game.Battle();
@@ -65,6 +73,21 @@ public class RuleTests
         var cry = Engine.Live.Single(g => g.name.StartsWith("Dead_Voice") && g.activeSelf);
         Assert.Contains(cry.transform.FindChild("EfText1").GetComponent<tk2dTextMesh>().text, GameConst.DEAD_VOICES);
         Assert.Equal("fukidashi_2", cry.transform.FindChild("Fukidashi").GetComponent<tk2dSprite>().CurrentSpriteName);
+    }
+
+    [Fact]
+    public void Result_a_tap_speeds_up_the_count_and_End_returns_to_the_title_menu()
+    {
+        Game.Battle();
+        for (int i = 0; i < 40; i++) BattleManager.main.addEnemyDead();
+        Game.Until(() => StageManager.main.getScene() == StageManager.STAGE_SCENE.RESULT, 30);
+        Game.Until(() => ResultUI.main.getResulScene() == ResultUI.RESULT_SCENE.BATTLE, 6);
+        Game.Run("click", "click", "wait 0.3");
+        Assert.Equal(1.1f, Time.timeScale, 3);
+        Assert.Equal("num_3", Game.SpriteOf("ResultUI/Kills/Digit1"));
+        Game.Until(() => Game.Obj("ResultUI/Buttons").activeSelf, 20);
+        Game.Run("tap End");
+        Game.Until(() => Engine.Scene == "titleStart", 5);
     }
 
     [Fact]
