@@ -17,14 +17,12 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0) { }
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float f) => new Vector3(a.x * f, a.y * f, a.z * f);
         public static float Distance(Vector3 a, Vector3 b) { Vector3 d = a - b; return (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z); }
-        public override string ToString() => $"({x:0.#}, {y:0.#}, {z:0.#})";
     }
 
     // Keeps the Euler angles it was made from (the game only turns objects about z).
@@ -32,7 +30,6 @@ namespace UnityEngine
     {
         public float x, y, z, w;
         Vector3 euler;
-        public static Quaternion identity => Euler(0, 0, 0);
         public Vector3 eulerAngles => euler;
         public static Quaternion Euler(float x, float y, float z)
         {

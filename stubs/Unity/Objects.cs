@@ -26,7 +26,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => o != null;
         public override bool Equals(object o) => o is Object other ? this == other : o is null && destroyed;
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
 
         public static void Destroy(Object obj)
         {
@@ -116,7 +115,6 @@ namespace UnityEngine
             components.Add(transform);
             Engine.Register(this);
         }
-        public GameObject() : this("New Game Object") { }
 
         public GameObject gameObject => this;
         public bool activeSelf => activeSelfField;
@@ -131,7 +129,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() where T : class => components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponents<T>() where T : class => components.OfType<T>().ToArray();
 
         public T AddComponent<T>() where T : Component, new()
@@ -166,7 +163,6 @@ namespace UnityEngine
         public Transform transform => gameObject?.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public AudioSource audio => GetComponent<AudioSource>();
         public Camera camera => GetComponent<Camera>();
     }
@@ -238,7 +234,6 @@ namespace UnityEngine
                 if ((t = t.children.FirstOrDefault(c => c.name == part)) == null) return null;
             return t;
         }
-        public Transform Find(string path) => FindChild(path);
     }
 
     public class MonoBehaviour : Behaviour
@@ -247,8 +242,6 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.AddCoroutine(this, routine);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class Coroutine { }
