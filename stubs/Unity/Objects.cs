@@ -140,12 +140,7 @@ namespace UnityEngine
         }
 
         // Active objects only, prefabs never.
-        public static GameObject Find(string name)
-        {
-            if (name.Contains('/')) return Engine.Live.Where(g => g.transform.parent == null && g.activeInHierarchy && name.StartsWith(g.name + "/"))
-                .Select(g => g.transform.FindChild(name.Substring(g.name.Length + 1))).FirstOrDefault(t => t != null && t.gameObject.activeInHierarchy)?.gameObject;
-            return Engine.Live.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        }
+        public static GameObject Find(string name) => Engine.Live.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
         internal void DestroyTree()
         {
