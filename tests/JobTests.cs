@@ -152,7 +152,7 @@ public class JobTests
         Assert.True(Game.Obj("DeadBurst").activeSelf);
 
         StageManager old = StageManager.main;
-        Game.Run("tap Retry");
+        Game.Run("tap Retry", "tap End");
         Game.Until(() => StageManager.main != old && StageManager.main != null, 6);
         Assert.Equal("title", Engine.Scene);
     }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class LogStart : MonoBehaviour {
+public class LogoStart : MonoBehaviour {
 
 	private tk2dSprite sprite;
 

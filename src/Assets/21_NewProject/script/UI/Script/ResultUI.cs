@@ -128,6 +128,7 @@ public class ResultUI :UIBase
         RetryButton.onClick.Clear();
         RetryButton.onClick.Add(new EventDelegate(() =>
         {
+            if (asy != null) return;
             TaremakuMove.main.setCloseFlag();
             adClose();
             asy = Application.LoadLevelAsync("title");
@@ -141,6 +142,7 @@ public class ResultUI :UIBase
         EndButton.onClick.Clear();
         EndButton.onClick.Add(new EventDelegate(() =>
         {
+            if (asy != null) return;
             TaremakuMove.main.setCloseFlag();
             adClose();
             asy = Application.LoadLevelAsync("titleStart");
