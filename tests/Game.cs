@@ -28,7 +28,7 @@ static class Game
             save();
             SaveLoad.SaveAll();
         }
-        typeof(SaveLoad).GetField("Inisitilzed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        typeof(SaveLoad).GetField("Initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         Console.SetOut(output = new StringWriter());
         Scenes.Register();
         Engine.Load(scene);

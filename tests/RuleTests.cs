@@ -81,7 +81,7 @@ public class RuleTests
         Game.Battle();
         for (int i = 0; i < 40; i++) BattleManager.main.addEnemyDead();
         Game.Until(() => StageManager.main.getScene() == StageManager.STAGE_SCENE.RESULT, 30);
-        Game.Until(() => ResultUI.main.getResulScene() == ResultUI.RESULT_SCENE.BATTLE, 6);
+        Game.Until(() => ResultUI.main.getResultScene() == ResultUI.RESULT_SCENE.BATTLE, 6);
         Game.Run("click", "click", "wait 0.3");
         Assert.Equal(1.1f, Time.timeScale, 3);
         Assert.Equal("num_3", Game.SpriteOf("ResultUI/Kills/Digit1"));

@@ -66,7 +66,7 @@ public class CharaMain : MonoBehaviour {
 		anime.stop ();
 	}
 
-	public void setKameAnime(EnemyStatus.NOW_KAMAE kamae) {
+	public void setKamaeAnime(EnemyStatus.NOW_KAMAE kamae) {
 		// 同じアニメならスルーする
 		if (anime.name == kamae.ToString ()) {
 			return;

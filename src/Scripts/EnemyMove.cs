@@ -59,7 +59,7 @@ public class EnemyMove : CharaMain {
 
 			if (getkamae () == EnemyStatus.NOW_KAMAE.WALK || getkamae () == EnemyStatus.NOW_KAMAE.NONE) {
 				// ランダムで構えを決めます
-				setRandomKame ();
+				setRandomKamae ();
 			}
 		}
 
@@ -172,7 +172,7 @@ public class EnemyMove : CharaMain {
 		setAttack (false);
 
 		// ランダムで構えを決めます
-		setRandomKame ();
+		setRandomKamae ();
 
 		// 移動関係
 		transform.localScale = new Vector3 (-1, 1, 1);
@@ -354,7 +354,7 @@ public class EnemyMove : CharaMain {
 	}
 	
 	// ランダムで構えを決めます
-	public void setRandomKame() {
+	public void setRandomKamae() {
 
 		// 前の構えを参照する
 		EnemyStatus.NOW_KAMAE oldKamae = BattleManager.main.getOldKamae ();
@@ -465,7 +465,7 @@ public class EnemyMove : CharaMain {
 				// 死亡予約した場合は攻撃しない
 				if (DeadReservation == false && player.isMuteki() == false) {
 					// アニメ再生開始
-					setKameAnime (getkamae ());
+					setKamaeAnime (getkamae ());
 					
 					// ダメージ判定はアニメ決定後すぐ
 					Invoke ("attackDamage", 0.45f);

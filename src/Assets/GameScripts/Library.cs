@@ -132,7 +132,7 @@ public class Library : MonoBehaviour
     /// <summary>
     /// UnityWebPlayer用 Facebook
     /// </summary>
-    public static void facebockForWebPlayer()
+    public static void facebookForWebPlayer()
     {
         string ff = string.Empty;
         ff = Library.ANDROID_URL;
@@ -170,10 +170,10 @@ public class Library : MonoBehaviour
     /// </summary>
     static string defComment(int en, bool tw = true)
     {
-        string sevings = "Sword Battle Samurai ! " + en + " Kill Enemy！";
-        sevings += ANDROID_URL;
-        if (tw) sevings += " #Sword_Battle_Samurai ";
-            return sevings;
+        string comment = "Sword Battle Samurai ! " + en + " Kill Enemy！";
+        comment += ANDROID_URL;
+        if (tw) comment += " #Sword_Battle_Samurai ";
+            return comment;
     }
 
 

@@ -60,14 +60,14 @@ public static class SaveLoad
     {
     }
 
-    static bool Inisitilzed = false;
+    static bool Initialized = false;
     /// <summary>
     /// ちゃんとロードして入っているかチェック
     /// </summary>
     public static void InitializeAuto()
     {
         Library.LogNumber("InitializeAuto", 3);
-        if (!Inisitilzed)
+        if (!Initialized)
         {
             if (HasSaveData())
             {
@@ -78,7 +78,7 @@ public static class SaveLoad
                 _InitializeSaveData();
             }
 
-            Inisitilzed = true;
+            Initialized = true;
         }
         Library.LogNumber("InitializeAutoEnd", 3);
     }

@@ -74,8 +74,8 @@ public struct SaveSystemData
 
         if (numFlag) return count;
 
-        float aa = (float)count / (float)deadVoiceFlag.Length * 100.0f;
-        return (int)aa;
+        float par = (float)count / (float)deadVoiceFlag.Length * 100.0f;
+        return (int)par;
     }
 
     // 無いオアズワカルカナ
@@ -94,8 +94,8 @@ public struct SaveSystemData
         total *= (getDeadVoicePar() + 1); // 声率も上乗せ
 
         // 斬ったる数によるスコア追加　1000kil + 100%になる
-        float ss = ((float)getDeadNum() / 5000.0f);
-        total = (int)(total * (1 + ss));
+        float killRate = ((float)getDeadNum() / 5000.0f);
+        total = (int)(total * (1 + killRate));
 
         return total;
     }

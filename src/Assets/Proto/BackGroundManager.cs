@@ -20,7 +20,7 @@ public class BackGroundManager : MonoBehaviour
     GameObject[] objsSora = new GameObject[3];
     tk2dSprite[] objsSoraSprite = new tk2dSprite[3];
     
-    tk2dSprite[] objsEveingSprite = new tk2dSprite[3];
+    tk2dSprite[] objsEveningSprite = new tk2dSprite[3];
     tk2dSprite[] objsNightSprite = new tk2dSprite[3];
     float nowBackPoint = -640f;
     float nowBackPointSora = -640f;
@@ -35,32 +35,32 @@ public class BackGroundManager : MonoBehaviour
 
         for (int i = 0; i < objs.Length; i++)
         {
-            GameObject prefab = (GameObject)Object.Instantiate(Backsprite.gameObject);
-            prefab.transform.parent = this.transform;
+            GameObject clone = (GameObject)Object.Instantiate(Backsprite.gameObject);
+            clone.transform.parent = this.transform;
 
-            prefab.transform.localPosition = new Vector3(i * 513, 648, 5 + (i* 0.01f));
-            prefab.name = "Back" + i;
+            clone.transform.localPosition = new Vector3(i * 513, 648, 5 + (i* 0.01f));
+            clone.name = "Back" + i;
 
-            objs[i] = prefab;
-            objsSprite[i] = prefab.GetComponent<tk2dSprite>();
+            objs[i] = clone;
+            objsSprite[i] = clone.GetComponent<tk2dSprite>();
         }
 
 
         for (int i=0;i<objsSora.Length;i++)
         {
-            GameObject prefab = (GameObject)Object.Instantiate(BackspriteSora.gameObject);
+            GameObject clone = (GameObject)Object.Instantiate(BackspriteSora.gameObject);
 
-            objsSoraSprite[i] = prefab.GetComponent<tk2dSprite>();
-            objsEveingSprite[i] = prefab.transform.FindChild("Evening").GetComponent<tk2dSprite>();
-            objsEveingSprite[i].gameObject.SetActive(false);
+            objsSoraSprite[i] = clone.GetComponent<tk2dSprite>();
+            objsEveningSprite[i] = clone.transform.FindChild("Evening").GetComponent<tk2dSprite>();
+            objsEveningSprite[i].gameObject.SetActive(false);
 
-            objsNightSprite[i] = prefab.transform.FindChild("Night").GetComponent<tk2dSprite>();
+            objsNightSprite[i] = clone.transform.FindChild("Night").GetComponent<tk2dSprite>();
             objsNightSprite[i].gameObject.SetActive(false);
 
-            prefab.transform.parent = this.transform;
-            prefab.transform.localPosition = new Vector3(i * 1026, 834, 8 + (i * 0.01f));
-            prefab.name = "BackSora" + i;
-            objsSora[i] = prefab;
+            clone.transform.parent = this.transform;
+            clone.transform.localPosition = new Vector3(i * 1026, 834, 8 + (i * 0.01f));
+            clone.name = "BackSora" + i;
+            objsSora[i] = clone;
         }
 
 
@@ -99,17 +99,17 @@ public class BackGroundManager : MonoBehaviour
         //1がソラ
         for (int i = 0; i < 2; i++)
         {
-            int nnn = 0;
-            if(i == 0 )nnn = objs.Length;
-            else nnn= objsSora.Length;
+            int count = 0;
+            if(i == 0 )count = objs.Length;
+            else count= objsSora.Length;
             //現在一番後ろに行った物を見切って実体に取る
             int backIndex = -1;
-            float param = 0.0f;
+            float size = 0.0f;
 
-            if (i == 0) param = 513;
-            else param = 1026;
+            if (i == 0) size = 513;
+            else size = 1026;
 
-            for (int j = 0; j < nnn; j++)
+            for (int j = 0; j < count; j++)
             {
                 float back;
                 if (i == 0)
@@ -121,7 +121,7 @@ public class BackGroundManager : MonoBehaviour
                     back = objsSora[j].transform.localPosition.x;
                 }
 
-                if (back <= playerPoint - param)
+                if (back <= playerPoint - size)
                 {
                     backIndex = j;
                     break;
@@ -136,7 +136,7 @@ public class BackGroundManager : MonoBehaviour
                 int maxIndex = -1;
 
                 //最前線の列
-                for (int j = 0; j < nnn; j++)
+                for (int j = 0; j < count; j++)
                 {
                     float max;
                     if (i == 0)
@@ -161,14 +161,14 @@ public class BackGroundManager : MonoBehaviour
                 if (i == 0)
                 {
                     pos = objs[backIndex].transform.localPosition;
-                    pos.x = objs[maxIndex].transform.localPosition.x + param;
+                    pos.x = objs[maxIndex].transform.localPosition.x + size;
                     objs[backIndex].transform.localPosition = pos;
 
                 }
                 else
                 {
                     pos = objsSora[backIndex].transform.localPosition;
-                    pos.x = objsSora[maxIndex].transform.localPosition.x + param;
+                    pos.x = objsSora[maxIndex].transform.localPosition.x + size;
                     objsSora[backIndex].transform.localPosition = pos;
                 }
 
@@ -241,7 +241,7 @@ public class BackGroundManager : MonoBehaviour
                     }
                     objsSoraSprite[i].color = col2;
                 }
-                objsEveingSprite[i].gameObject.SetActive(true);
+                objsEveningSprite[i].gameObject.SetActive(true);
 
 
             }
@@ -251,7 +251,7 @@ public class BackGroundManager : MonoBehaviour
         {
 
  
-            for (int i = 0; i < objsEveingSprite.Length; i++)
+            for (int i = 0; i < objsEveningSprite.Length; i++)
             {
                 Color col = objsSprite[i].color;
                 col.r -= Time.deltaTime / 50;
@@ -273,17 +273,17 @@ public class BackGroundManager : MonoBehaviour
 
 
 
-                if (objsEveingSprite[i].gameObject.activeSelf)
+                if (objsEveningSprite[i].gameObject.activeSelf)
                 {
-                    Color col2 = objsEveingSprite[i].color;
+                    Color col2 = objsEveningSprite[i].color;
                     col2.a -= Time.deltaTime / 12;
                     if (col2.a <= 0.0f)
                     {
                         col2.a = 0.0f;
 
-                        objsEveingSprite[i].gameObject.SetActive(false);
+                        objsEveningSprite[i].gameObject.SetActive(false);
                     }
-                    objsEveingSprite[i].color = col2;
+                    objsEveningSprite[i].color = col2;
 
                    
                 }

@@ -39,7 +39,7 @@ public class BattleManager : MonoBehaviour {
 			EnemyObjHikae[i] = new EnemyMove();
 			EnemyObjHikae[i] = Instantiate(enemyObjOriginal) as EnemyMove;
 			EnemyObjHikae[i].transform.parent = this.transform;
-			EnemyObjHikae[i].setRandomKame();
+			EnemyObjHikae[i].setRandomKamae();
 			EnemyObjHikae[i].setKamaeWait(EnemyObjHikae[i].getkamae());
 
 			EnemyObjHikae[i].name = "Enemy" + i;
@@ -169,15 +169,15 @@ public class BattleManager : MonoBehaviour {
 			for (int i = 0; i < EnemyObjHikae.Length; i++) {
 				if (!EnemyObjHikae[i].gameObject.activeSelf) {
 
-					float shotElapsedTime = 65;
+					float enemyInterval = 65;
 					if (renzokuCreate >= 1) {
-						shotElapsedTime = 45;
+						enemyInterval = 45;
 						KindFlag = true;
 					} else {
 						KindFlag = false;
 					}
 
-					float createPointX = 600 + createNum * shotElapsedTime + Random.Range(-20, 20);
+					float createPointX = 600 + createNum * enemyInterval + Random.Range(-20, 20);
 
 					if (StageManager.main.getScene() == StageManager.STAGE_SCENE.BATTLE_SPECIAL) {
 						EnemyCreateTimer = 0;
@@ -192,7 +192,7 @@ public class BattleManager : MonoBehaviour {
 							createNum++;
 							continue;
 						} else {
-							enemyCreate(EnemyObjHikae[i], (640 + createNum * shotElapsedTime) + Random.Range(-10, 10));
+							enemyCreate(EnemyObjHikae[i], (640 + createNum * enemyInterval) + Random.Range(-10, 10));
 							createNum++;
 							break;
 						}
@@ -201,7 +201,7 @@ public class BattleManager : MonoBehaviour {
 
 			}
 
-			System.Array.Sort(EnemyObjHikae, CellCompareToY);
+			System.Array.Sort(EnemyObjHikae, CellCompareToX);
 
 			for (int i = 0; i < EnemyObjHikae.Length; i++) {
 				if (EnemyObjHikae[i].getDead()) continue;
@@ -226,7 +226,7 @@ public class BattleManager : MonoBehaviour {
 
 	}
 
-	private static int CellCompareToY(EnemyMove x, EnemyMove y) {
+	private static int CellCompareToX(EnemyMove x, EnemyMove y) {
 		return (int)x.getX() - (int)y.getX();
 	}
 
@@ -338,7 +338,7 @@ public class BattleManager : MonoBehaviour {
 		return false;
 	}
 
-	public EnemyStatus.NOW_KAMAE getNowKame() {
+	public EnemyStatus.NOW_KAMAE getNowKamae() {
 		return playerObj.getkamae();
 	}
 
@@ -404,10 +404,10 @@ public class BattleManager : MonoBehaviour {
 	private void ChickenCreate() {
 
 		//チキンでニワトリ
-		ChickenMove createORi = Instantiate(chickenOriginal) as ChickenMove;
+		ChickenMove chicken = Instantiate(chickenOriginal) as ChickenMove;
 
 		//生成位置
-		createORi.transform.localPosition = new Vector3(playerObj.transform.localPosition.x + 640, 750, 0);
+		chicken.transform.localPosition = new Vector3(playerObj.transform.localPosition.x + 640, 750, 0);
 	}
 
 	public void playerStartResult() {
@@ -423,12 +423,12 @@ public class BattleManager : MonoBehaviour {
 
 	public void playerResultStartMove() {
 		playerObj.setKamae(EnemyStatus.NOW_KAMAE.WALK);
-		playerObj.setKameAnime(EnemyStatus.NOW_KAMAE.WALK);
+		playerObj.setKamaeAnime(EnemyStatus.NOW_KAMAE.WALK);
 		playerObj.setMovePointX(320, 1f);
 	}
 
 	//前回の結果を呼ぶのに出現
-	public int ResultEnmeyCreate(int enemyNum) {
+	public int ResultEnemyCreate(int enemyNum) {
 		int kaisu = 0;
 		for (int i = 0; i < EnemyObjHikae.Length; i++) {
 			if (!EnemyObjHikae[i].gameObject.activeSelf) {
@@ -467,7 +467,7 @@ public class BattleManager : MonoBehaviour {
 
 	public void specialBattle() {
 
-		specialKame = EnemyStatus.NOW_KAMAE.TUKI;
+		specialKamae = EnemyStatus.NOW_KAMAE.TUKI;
 		EnemyCreateTimerAdd = 0;
 		playerObj.DamageAddClear();
 		StageManager.main.nextScene(StageManager.STAGE_SCENE.BATTLE_SPECIAL);
@@ -487,12 +487,12 @@ public class BattleManager : MonoBehaviour {
 
 	private void setSpecialPlayerMove() {
 		playerObj.setKamae(EnemyStatus.NOW_KAMAE.WALK);
-		playerObj.setKameAnime(EnemyStatus.NOW_KAMAE.WALK);
+		playerObj.setKamaeAnime(EnemyStatus.NOW_KAMAE.WALK);
 		playerObj.setMovePointX(CameraFirstX + 640);
 	}
 
 
-	private EnemyStatus.NOW_KAMAE specialKame;
+	private EnemyStatus.NOW_KAMAE specialKamae;
 
 	void specialMove() {
 		if (playerObj.isDead())
@@ -505,7 +505,7 @@ public class BattleManager : MonoBehaviour {
 				if (specialTimer >= 0.4f) {
 					playerObj.setAfImage(true);
 					playerObj.setKamae(EnemyStatus.NOW_KAMAE.SPECIAL);
-					playerObj.setKameAnime(EnemyStatus.NOW_KAMAE.SPECIAL);
+					playerObj.setKamaeAnime(EnemyStatus.NOW_KAMAE.SPECIAL);
 					specialTimer = 0;
 					specialStep++;
 				}
@@ -521,7 +521,7 @@ public class BattleManager : MonoBehaviour {
 				if (specialTimer >= 0.5f) {
 					specialTimer = 0;
 					specialStep++;
-					playerObj.setKameAnime(specialKame);
+					playerObj.setKamaeAnime(specialKamae);
 					float movePoint = playerObj.transform.localPosition.x + 640 + 256;
 					float moveTime = 1.5f;
 					iTween.MoveTo(playerObj.gameObject, iTween.Hash(
@@ -558,7 +558,7 @@ public class BattleManager : MonoBehaviour {
 					specialTimer = 0;
 					specialStep++;
 
-					playerObj.setKameAnime(EnemyStatus.NOW_KAMAE.ZAN);
+					playerObj.setKamaeAnime(EnemyStatus.NOW_KAMAE.ZAN);
 					SoundManager.main.Play(SoundManager.SOUND_TYPE.ori_zan);
 					playerObj.setSpecialShot(0, 0.25f, 600);
 					for (int i = 0; i < EnemyObjHikae.Length; i++) {
@@ -573,7 +573,7 @@ public class BattleManager : MonoBehaviour {
 				if (specialTimer >= haraiTimer) {
 					specialTimer = 0;
 					specialStep++;
-					playerObj.setKameAnime(EnemyStatus.NOW_KAMAE.HARAI);
+					playerObj.setKamaeAnime(EnemyStatus.NOW_KAMAE.HARAI);
 					SoundManager.main.Play(SoundManager.SOUND_TYPE.ori_harai);
 					playerObj.setSpecialShot(1, 1, 500);
 				}

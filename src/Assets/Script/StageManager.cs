@@ -101,7 +101,7 @@ public class StageManager : MonoBehaviour {
 		nextScene(STAGE_SCENE.MOVE_SCENE);
 
 		Player.setKamae(EnemyStatus.NOW_KAMAE.WALK);
-		Player.setKameAnime(EnemyStatus.NOW_KAMAE.WALK);
+		Player.setKamaeAnime(EnemyStatus.NOW_KAMAE.WALK);
 		Player.setMovePointX(100, 2.5f);
 
 

@@ -28,7 +28,7 @@ public class TaremakuMove : MonoBehaviour {
 		}
 	}
 
-	public void getOpneFlag() {
+	public void getOpenFlag() {
 
 	}
 

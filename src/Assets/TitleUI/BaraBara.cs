@@ -48,7 +48,7 @@ public class BaraBara : MonoBehaviour {
         
 
 	}
-    public void setTextuer(int num)
+    public void setTexture(int num)
     {
 
         Texture tex = null;

@@ -7,7 +7,7 @@ using UnityEngine;
 public class EnemyStatus : MonoBehaviour
 {
     #region enum
-     public enum CHARA_CTER
+     public enum CHARACTER
         {
             ROUNIN,     //浪人
             BURAIKAN,   //武蔵
@@ -33,7 +33,7 @@ public class EnemyStatus : MonoBehaviour
 
 
 
-        public CHARA_CTER animeName;//キャラクター名
+        public CHARACTER animeName;//キャラクター名
 	    public float speed = 1.0f;//移動
 	    public float power = 1.0f;//攻撃力
 	    public float Gard = 1.0f;//防架対象

@@ -58,7 +58,7 @@ public class SoundManager : MonoBehaviour
     public void Play(SOUND_TYPE sound)
     {
 
-        bool bPlayWait = false;
+        bool bPlayed = false;
         for (int i = 0; i < audioClips.Length; i++)
         {
 
@@ -67,7 +67,7 @@ public class SoundManager : MonoBehaviour
                 audioSources[audioIndex].clip = audioClips[i];
                 audioSources[audioIndex].volume = audioVol[i];
                 audioSources[audioIndex].Play();
-                bPlayWait = true;
+                bPlayed = true;
                 audioIndex++;
                 if (audioIndex >= audioSources.Length)
                 {
@@ -78,7 +78,7 @@ public class SoundManager : MonoBehaviour
 
         }
 
-        if (!bPlayWait)
+        if (!bPlayed)
         {
             Debug.LogError("NOTSOUND!!!" + sound.ToString());
         }

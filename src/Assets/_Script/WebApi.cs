@@ -534,11 +534,11 @@ public class samuraiLib
     {
         //ボタンエフェクトのPrefabを読み込んでツリーに置く
         var obj = (GameObject)Resources.Load("Effect/ButtonEffect");
-        GameObject Protype = (GameObject)UnityEngine.Object.Instantiate(obj);
+        GameObject effect = (GameObject)UnityEngine.Object.Instantiate(obj);
 
-        Protype.GetComponent<ButtonEffectMove>().setPoint(trans);
+        effect.GetComponent<ButtonEffectMove>().setPoint(trans);
 
-        return Protype;
+        return effect;
     }
 }
 

@@ -38,9 +38,9 @@ public class AffterImage : EffectMain{
     }
 
     public override void OnMove() {
-        Color AA = Image.color;
-        AA.a -= Time.deltaTime * 2;
-        Image.color = new Color(1, 1, 1, AA.a);
+        Color color = Image.color;
+        color.a -= Time.deltaTime * 2;
+        Image.color = new Color(1, 1, 1, color.a);
         if (Image.color.a <= 0) {
             InitEffect();
         }

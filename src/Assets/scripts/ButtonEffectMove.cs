@@ -8,7 +8,7 @@ public class ButtonEffectMove : MonoBehaviour {
 	void Start () {
         transform.rotation = Quaternion.Euler(0, 0, Random.Range(0,360));
 
-        UISprite baseN = GetComponent<UISprite>();
+        UISprite sprite = GetComponent<UISprite>();
         //前回と同じ画像は出さない
         while (true) {
             int rand = Random.Range(0, 3);
@@ -21,16 +21,16 @@ public class ButtonEffectMove : MonoBehaviour {
         }
         switch (oldTap) {
             case 0:
-                baseN.spriteName = "effect_tap1";
+                sprite.spriteName = "effect_tap1";
                 break;
             case 1:
-                baseN.spriteName = "effect_tap2";
+                sprite.spriteName = "effect_tap2";
                 break;
             case 2:
-                baseN.spriteName = "effect_tap3";
+                sprite.spriteName = "effect_tap3";
                 break;
             case 3:
-                baseN.spriteName = "effect_tap4";
+                sprite.spriteName = "effect_tap4";
                 break;
         }
 	}
@@ -44,29 +44,29 @@ public class ButtonEffectMove : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         if (scene == 0) {
-            float play = Time.fixedDeltaTime * 6;
-            Vector3 pos = transform.localScale;
-            if (pos.x == 0) {
+            float step = Time.fixedDeltaTime * 6;
+            Vector3 scale = transform.localScale;
+            if (scale.x == 0) {
                 SoundManager.main.Play(SoundManager.SOUND_TYPE.button5);
             }
-            pos.x += play;
-            pos.y += play;
-            pos.z += play;
-            transform.localScale = pos;
+            scale.x += step;
+            scale.y += step;
+            scale.z += step;
+            transform.localScale = scale;
             
             if (transform.localScale.x > 1) {
                 scene = 1;
                 return;
             }
         } else if (scene == 1) {
-            float play = Time.fixedDeltaTime * 6;
-            Vector3 pos = transform.localScale;
+            float step = Time.fixedDeltaTime * 6;
+            Vector3 scale = transform.localScale;
 
-            pos.x -= play;
-            pos.y -= play;
-            pos.z -= play;
+            scale.x -= step;
+            scale.y -= step;
+            scale.z -= step;
 
-            transform.localScale = pos;
+            transform.localScale = scale;
 
             if (transform.localScale.x < 0) {
                 Destroy(this.gameObject);

@@ -107,14 +107,14 @@ public class EffectManager : MonoBehaviour {
        createIndex = new int[(int)EffectConst.EFFECT_TYPE.Num];
        
        for (int i = 1; i < (int)EffectConst.EFFECT_TYPE.Num; i++) {
-            EffectConst.EFFECT_TYPE aaa = (EffectConst.EFFECT_TYPE) System.Enum.Parse(typeof(EffectConst.EFFECT_TYPE),i.ToString());
+            EffectConst.EFFECT_TYPE kind = (EffectConst.EFFECT_TYPE) System.Enum.Parse(typeof(EffectConst.EFFECT_TYPE),i.ToString());
             
-            GameObject base_obj = (GameObject)Resources.Load("Effect/" + aaa.ToString());
+            GameObject base_obj = (GameObject)Resources.Load("Effect/" + kind.ToString());
 
             for (int j = EffectConst.EffectMax[i], cnt = 0; cnt < j; cnt++) {
                 GameObject obj = (GameObject)Instantiate(base_obj);
                 obj.transform.parent = transform;
-                obj.name = aaa.ToString() + cnt.ToString();
+                obj.name = kind.ToString() + cnt.ToString();
                 EffectData[i, cnt] = obj.GetComponent<EffectMain>();
                 EffectData[i, cnt].InitEffect();
             }

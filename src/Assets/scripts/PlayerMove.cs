@@ -88,9 +88,9 @@ public class PlayerMove : CharaMain {
         afImageTimer += Time.deltaTime;
         if (afImageTimer >= 0.1f) {
             EffectMain effect = EffectManager.Instance.effectAdd(EffectConst.EFFECT_TYPE.Afterimage);
-            AffterImage afEffcet = effect.GetComponent<AffterImage>();
+            AffterImage afEffect = effect.GetComponent<AffterImage>();
             int id = ((tk2dSprite)getAnimeBase().charaAnime.GetComponent<tk2dSprite>()).spriteId;
-            afEffcet.setPosition(transform.localPosition, transform.localScale, id);
+            afEffect.setPosition(transform.localPosition, transform.localScale, id);
             afImageTimer = 0;
         }
     }
@@ -282,7 +282,7 @@ public class PlayerMove : CharaMain {
                     setAttack(false);
                     animeAt = true;
 
-                    setKameAnime(getkamae());
+                    setKamaeAnime(getkamae());
                     Invoke("attackEnemy", 0.05f);
                     Invoke("ReleceAnimeAt", 0.3f);
 
@@ -300,7 +300,7 @@ public class PlayerMove : CharaMain {
                 fSpeed = 0;
             } else {
                 setKamae(EnemyStatus.NOW_KAMAE.WALK);
-                setKameAnime(EnemyStatus.NOW_KAMAE.WALK);
+                setKamaeAnime(EnemyStatus.NOW_KAMAE.WALK);
             }
         }
 
@@ -351,7 +351,7 @@ public class PlayerMove : CharaMain {
             dead = true;
             BattleManager.main.BattleEnd();
             setKamae(EnemyStatus.NOW_KAMAE.DAMAGE);
-            setKameAnime(EnemyStatus.NOW_KAMAE.DAMAGE);
+            setKamaeAnime(EnemyStatus.NOW_KAMAE.DAMAGE);
         } else if (hp >= 1) {
             hp = 1;
         }
@@ -424,7 +424,7 @@ public class PlayerMove : CharaMain {
     /// リザルト用の移動
     /// </summary>
     void ResultMove() {
-        switch (ResultUI.main.getResulScene()) {
+        switch (ResultUI.main.getResultScene()) {
             case ResultUI.RESULT_SCENE.START:
                 transform.eulerAngles = new Vector3(0, 0, 0);
                 break;
@@ -443,13 +443,13 @@ public class PlayerMove : CharaMain {
             case ResultUI.RESULT_SCENE.BATTLE_WAIT:             //バトル後まち
                 transform.localScale = new Vector3(1, 1, 1);
                 setKamae(EnemyStatus.NOW_KAMAE.WALK);
-                setKameAnime(EnemyStatus.NOW_KAMAE.WALK);
+                setKamaeAnime(EnemyStatus.NOW_KAMAE.WALK);
                 setMovePointX(820, 1);
                 setAfImage(false);
                 break;
             case ResultUI.RESULT_SCENE.BATTLE_END:              //リザルト移動作前
                 setKamae(EnemyStatus.NOW_KAMAE.WALK);
-                setKameAnime(EnemyStatus.NOW_KAMAE.WALK);
+                setKamaeAnime(EnemyStatus.NOW_KAMAE.WALK);
                 break;
         }
     }
@@ -468,9 +468,9 @@ public class PlayerMove : CharaMain {
             }
             if (!animeAt) {
                 setAttack(false);
-                if (EnemyObj.getkamae() == EnemyStatus.NOW_KAMAE.WALK) EnemyObj.setRandomKame();
+                if (EnemyObj.getkamae() == EnemyStatus.NOW_KAMAE.WALK) EnemyObj.setRandomKamae();
                 setKamae(EnemyObj.getkamae());
-                setKameAnime(getkamae());
+                setKamaeAnime(getkamae());
                 animeAt = true;
                 Invoke("ReleceAnimeAt", 0.2f);
                 attackEnemy();

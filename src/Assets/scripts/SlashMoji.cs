@@ -94,10 +94,10 @@ public class SlashMoji : EffectMain {
                     pos.y += Time.deltaTime * moveY[i];
 
                     ZanObj[i].gameObject.transform.localPosition = pos;
-                    Color aa = ZanObj[i].color;
-                    aa.a -= Time.deltaTime * alpha;
-                    ZanObj[i].color = aa;
-                    if (aa.a <= 0) {
+                    Color color = ZanObj[i].color;
+                    color.a -= Time.deltaTime * alpha;
+                    ZanObj[i].color = color;
+                    if (color.a <= 0) {
                         InitEffect();
                     }
                 }
@@ -109,10 +109,10 @@ public class SlashMoji : EffectMain {
                     pos.y += Time.deltaTime * moveY[i];
 
                     TukibObj[i].gameObject.transform.localPosition = pos;
-                    Color aa = TukibObj[i].color;
-                    aa.a -= Time.deltaTime * alpha;
-                    TukibObj[i].color = aa;
-                    if (aa.a <= 0) {
+                    Color color = TukibObj[i].color;
+                    color.a -= Time.deltaTime * alpha;
+                    TukibObj[i].color = color;
+                    if (color.a <= 0) {
                         InitEffect();
                     }
                 }
@@ -124,10 +124,10 @@ public class SlashMoji : EffectMain {
                     pos.y += Time.deltaTime * moveY[i];
 
                     HaraiObj[i].gameObject.transform.localPosition = pos;
-                    Color aa = HaraiObj[i].color;
-                    aa.a -= Time.deltaTime * alpha;
-                    HaraiObj[i].color = aa;
-                    if (aa.a <= 0) {
+                    Color color = HaraiObj[i].color;
+                    color.a -= Time.deltaTime * alpha;
+                    HaraiObj[i].color = color;
+                    if (color.a <= 0) {
                         InitEffect();
                     }
                 }

@@ -23,7 +23,7 @@ public class rankMove : MonoBehaviour {
 	}
 
 	// 引数渡して狩ったランクに合わせて変更する。
-	public void chackRank(int num)
+	public void checkRank(int num)
 	{
 		int nowRank = samuraiLib.getRankName (num).index;
 

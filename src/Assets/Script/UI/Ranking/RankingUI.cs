@@ -112,7 +112,7 @@ public class RankingUI : UIBase {
 
 		// 一回目だけ。
 		if (!firstCreate) {
-			listCrate ();
+			listCreate ();
 			firstCreate = true;
 		}
 
@@ -190,7 +190,7 @@ public class RankingUI : UIBase {
 	}
 
 	// リスト作成。
-	void listCrate()
+	void listCreate()
 	{
 		RankObjClone = new ViewLabels[30];
 

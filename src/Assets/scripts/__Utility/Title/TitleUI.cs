@@ -333,7 +333,7 @@ public class TitleUI : UIBase {
                         baraObj.transform.parent = OyaBase;
                         baraObj.transform.localPosition = tgtButton.transform.localPosition;
                         baraObj.transform.localScale = new Vector3(1,1,1);
-                        baraObj.setTextuer(baraNum);
+                        baraObj.setTexture(baraNum);
 
                         ButtonSprite.color = new Color(0, 0, 0, 0);
 
@@ -418,10 +418,10 @@ public class TitleUI : UIBase {
                             }
                         }
 
-                        Vector3 Toord = backPict[toPos].transform.localPosition;
-                        Toord.x = backPict[nowIndex].transform.localPosition.x + 800 * 2 - 65;
+                        Vector3 pos = backPict[toPos].transform.localPosition;
+                        pos.x = backPict[nowIndex].transform.localPosition.x + 800 * 2 - 65;
 
-                        backPict[toPos].transform.localPosition = Toord;
+                        backPict[toPos].transform.localPosition = pos;
                     }
                 }
                 break;

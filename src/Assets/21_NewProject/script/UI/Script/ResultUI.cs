@@ -187,7 +187,7 @@ public class ResultUI :UIBase
 
        //値を初期化
        numberUI.setNumber(0);
-        rankUI.chackRank(0);
+        rankUI.checkRank(0);
         Library.LogNumber("ResultUI 8 ", 10);
 
  
@@ -239,7 +239,7 @@ public class ResultUI :UIBase
     //--------------
     private void FBButton()
     {
-        Library.facebockForWebPlayer();
+        Library.facebookForWebPlayer();
         Invoke("voiceFeaver",2);
     }
 
@@ -330,7 +330,7 @@ public class ResultUI :UIBase
                     resultTimer = 0;
                     scene = RESULT_SCENE.BATTLE;
                     BattleManager.main.getPlayer().setKamae(EnemyStatus.NOW_KAMAE.SPECIAL);
-                    BattleManager.main.getPlayer().setKameAnime(EnemyStatus.NOW_KAMAE.SPECIAL);
+                    BattleManager.main.getPlayer().setKamaeAnime(EnemyStatus.NOW_KAMAE.SPECIAL);
                 }
                 break;
             case RESULT_SCENE.BATTLE:
@@ -341,9 +341,9 @@ public class ResultUI :UIBase
                     timeUp += 0.1f;
                     if (enemyNum >= 10)
                     {
-                        int ses = enemyNum / 2;
-                        enemyNum -= ses;
-                        NowEnemyNum += ses;
+                        int half = enemyNum / 2;
+                        enemyNum -= half;
+                        NowEnemyNum += half;
                     }
                 }
 
@@ -363,11 +363,11 @@ public class ResultUI :UIBase
                             highScore.SetActive(true);
                         }
 
-                      int created = BattleManager.main.ResultEnmeyCreate(enemyNum);
+                      int created = BattleManager.main.ResultEnemyCreate(enemyNum);
                         enemyNum -= created;
                         NowEnemyNum += created;
                         numberUI.setNumber(NowEnemyNum);
-                        rankUI.chackRank(NowEnemyNum);
+                        rankUI.checkRank(NowEnemyNum);
                     }
                 }
                 else
@@ -434,7 +434,7 @@ public class ResultUI :UIBase
   //---------------------------------------------------------------
 
   //状態を返す
-  public RESULT_SCENE getResulScene()
+  public RESULT_SCENE getResultScene()
     {
         return scene;
     }

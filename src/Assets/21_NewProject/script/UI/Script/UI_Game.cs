@@ -22,7 +22,7 @@ public class UI_Game :UIBase
     //ドロー
     //------
     [SerializeField] private GameObject UpperObj;
-    float DrawWiatTimer = 0;
+    float DrawWaitTimer = 0;
 
     //------
     //長押し
@@ -66,7 +66,7 @@ public class UI_Game :UIBase
         base.OpenMove();
 
         //ドロー初期化
-        DrawWiatTimer = 2.5f;
+        DrawWaitTimer = 2.5f;
 
         Invoke("adCreate", 1);
         AdfurikunUtility.closeAdfuri = true;
@@ -131,12 +131,12 @@ public class UI_Game :UIBase
         }
         
 
-        if (DrawWiatTimer > 0.0f)
+        if (DrawWaitTimer > 0.0f)
         {
-            DrawWiatTimer -= Time.deltaTime;
-            if (DrawWiatTimer <= 0.0f)
+            DrawWaitTimer -= Time.deltaTime;
+            if (DrawWaitTimer <= 0.0f)
             {
-                DrawWiatTimer = 0.0f;
+                DrawWaitTimer = 0.0f;
                 UpperObj.SetActive(true);       
             }
             else
@@ -297,9 +297,9 @@ public class UI_Game :UIBase
         if (Jud(EnemyStatus.NOW_KAMAE.ZAN))
         {
             GameObject effect = samuraiLib.ButtonEffect(Buttons[0].transform);
-            Vector3 obj = effect.transform.localPosition;
-            obj.y += 50;
-            effect.transform.localPosition = obj;
+            Vector3 pos = effect.transform.localPosition;
+            pos.y += 50;
+            effect.transform.localPosition = pos;
         }
     }
 
@@ -308,9 +308,9 @@ public class UI_Game :UIBase
         if (Jud(EnemyStatus.NOW_KAMAE.TUKI))
         {
             GameObject effect = samuraiLib.ButtonEffect(Buttons[1].transform);
-            Vector3 obj = effect.transform.localPosition;
-            obj.y += 50;
-            effect.transform.localPosition = obj;
+            Vector3 pos = effect.transform.localPosition;
+            pos.y += 50;
+            effect.transform.localPosition = pos;
         }
     }
 
@@ -319,9 +319,9 @@ public class UI_Game :UIBase
         if (Jud(EnemyStatus.NOW_KAMAE.HARAI))
         {
             GameObject effect = samuraiLib.ButtonEffect(Buttons[2].transform);
-            Vector3 obj = effect.transform.localPosition;
-            obj.y += 50;
-            effect.transform.localPosition = obj;
+            Vector3 pos = effect.transform.localPosition;
+            pos.y += 50;
+            effect.transform.localPosition = pos;
         }
     }
 

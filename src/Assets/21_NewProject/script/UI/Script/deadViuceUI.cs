@@ -72,7 +72,7 @@ public class deadViuceUI : UIBase
 
         if (!firstCreate)
         {
-            listCrate();
+            listCreate();
             firstCreate = true;
          }
 
@@ -110,40 +110,40 @@ public class deadViuceUI : UIBase
     //---------------------------------------------------------------
     //　関数呼び出し
     //---------------------------------------------------------------
-    private void listCrate()
+    private void listCreate()
      {
         //全部のオブジェクトを作成
        DeadObjClone = new ViewLabels[46];
 
         for(int i = 0; i < 46; i ++ )
         {
-            ViewLabels ss = (ViewLabels)Instantiate(DeadObjOriginal);
+            ViewLabels row = (ViewLabels)Instantiate(DeadObjOriginal);
 
 
          //テキスト情報を入れる
-         float hei = 0.5f;
+         float brightness = 0.5f;
             for (int u = 0; u < 5; u++)
             {
                 //持っていたら出す可視出す
                 if (SaveLoad.MySystemData.getDeadVoiceOK((i * 5) + u ))
                 {
-                    ss.labels[u].text = GameConst.DEAD_VOICES[ (i * 5) + u ];
-                    ss.labels[u].color = new Color(1, 1, 0);
-                    hei += 0.1f;
+                    row.labels[u].text = GameConst.DEAD_VOICES[ (i * 5) + u ];
+                    row.labels[u].color = new Color(1, 1, 0);
+                    brightness += 0.1f;
                 }
                 else
                 {
-                    ss.labels[u].text = "????";
-                    ss.labels[u].color = new Color(0.5f, 0.5f, 0.5f);
+                    row.labels[u].text = "????";
+                    row.labels[u].color = new Color(0.5f, 0.5f, 0.5f);
                 }
             }
 
-            ss.sprites[0].spriteName = "danmatsuma_50on_" + IconNames[i];
-            ss.sprites[0].color = new Color( hei ,hei,hei);
+            row.sprites[0].spriteName = "danmatsuma_50on_" + IconNames[i];
+            row.sprites[0].color = new Color( brightness ,brightness,brightness);
             //可視処理
 
             DeadObjClone[i] = new ViewLabels();
-          DeadObjClone[i] = (ViewLabels)ss;
+          DeadObjClone[i] = (ViewLabels)row;
             DeadObjClone[i].transform.parent = tabel.transform;
             DeadObjClone[i].transform.localPosition = new Vector3(0, 30 * i, 0);
             DeadObjClone[i].transform.localScale = new Vector3(1, 1, 1);
