@@ -201,7 +201,7 @@ public class CharaMain : MonoBehaviour {
 		Vector3 pos = transform.localPosition;
 			
 		// 高いなら下に移動
-		if (pos.y > 27.0f+488.0f) {
+		if (pos.y > GameConst.GROUND_Y) {
 				
 			float moveSpeed = 150.0f;
 			
@@ -211,7 +211,7 @@ public class CharaMain : MonoBehaviour {
 				
 		} else {
 			// 下限なら位置固定
-			pos.y = 27.0f+488.0f;
+			pos.y = GameConst.GROUND_Y;
 		}
 			
 		// 位置設定

@@ -91,7 +91,7 @@ public class EnemyMove : CharaMain {
 		// 一定の位置以上なら
 		float dist = Vector2.Distance ( BattleManager.main.getPlayer ().transform.localPosition, transform.localPosition);
 
-		if (dist >= 400) {
+		if (dist >= GameConst.Target_EnemyHukidasiRange) {
 			farOff = true;
 		}
 		// 遠い・死んだら処理キャンセル
@@ -177,7 +177,7 @@ public class EnemyMove : CharaMain {
 		// 移動関係
 		transform.localScale = new Vector3 (-1, 1, 1);
 
-		transform.localPosition = new Vector3 (704.0f + BattleManager.main.getStageSizeBack(), 515, -5.0f);
+		transform.localPosition = new Vector3 (704.0f + BattleManager.main.getStageSizeBack(), GameConst.GROUND_Y, -5.0f);
 	}
 	
 	public void setPenaltyMove(int num) {
@@ -336,9 +336,9 @@ public class EnemyMove : CharaMain {
 
 		// 必殺技演出のときはゲージの上がり方を変えておく
 		if (StageManager.main.getScene () == StageManager.STAGE_SCENE.BATTLE_SPECIAL) {
-			BattleManager.main.lifeUp (0.025f, 0);
+			BattleManager.main.lifeUp (GameConst.ENEMY_ATTACK_HEAL_SP, 0);
 		} else {
-			BattleManager.main.lifeUp(0.05f , 0.065f);
+			BattleManager.main.lifeUp(GameConst.ENEMY_ATTACK_HEAL , GameConst.ENEMY_ATTACK_SP_UP);
 		}
 
 
@@ -614,12 +614,12 @@ public class EnemyMove : CharaMain {
 		Vector3 pos = transform.localPosition;
 
 		// 位置調整.
-		if (pos.y > 280.0f) {
+		if (pos.y > GameConst.GROUND_RESURT_Y) {
 			resultWalk = 150.0f;
 			pos.y -= Time.deltaTime * 150.0f;
 
 		} else {
-			pos.y = 280.0f;	
+			pos.y = GameConst.GROUND_RESURT_Y;	
 		}
 		
 		// 右に行ったり左に行ったり

@@ -154,11 +154,11 @@ public static class SaveLoad
         MySystemData.Ranking_Top_rank = new int[GameConst.MAX_TOP_RANKING];
         MySystemData.Ranking_Top_Slash = new int[GameConst.MAX_TOP_RANKING];
 
-        MySystemData.Ranking_My_Id = new int[GameConst.MAX_TOP_RANKING];
-        MySystemData.Ranking_My_Name = new string[GameConst.MAX_TOP_RANKING];
-        MySystemData.Ranking_My_Score = new long[GameConst.MAX_TOP_RANKING];
-        MySystemData.Ranking_My_rank = new int[GameConst.MAX_TOP_RANKING];
-        MySystemData.Ranking_My_Slash = new int[GameConst.MAX_TOP_RANKING];
+        MySystemData.Ranking_My_Id = new int[GameConst.MAX_RANKING_MY];
+        MySystemData.Ranking_My_Name = new string[GameConst.MAX_RANKING_MY];
+        MySystemData.Ranking_My_Score = new long[GameConst.MAX_RANKING_MY];
+        MySystemData.Ranking_My_rank = new int[GameConst.MAX_RANKING_MY];
+        MySystemData.Ranking_My_Slash = new int[GameConst.MAX_RANKING_MY];
         Library.LogNumber("_InitializeSaveData End ", 3);
     }
 

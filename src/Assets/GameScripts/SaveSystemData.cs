@@ -94,7 +94,7 @@ public struct SaveSystemData
         total *= (getDeadVoicePar() + 1); // 声率も上乗せ
 
         // 斬ったる数によるスコア追加　1000kil + 100%になる
-        float killRate = ((float)getDeadNum() / 5000.0f);
+        float killRate = ((float)getDeadNum() / GameConst.DEAD_ENEMY_BAI);
         total = (int)(total * (1 + killRate));
 
         return total;
@@ -284,9 +284,9 @@ public struct SaveSystemData
     */
     public bool isIosTrader()
     {
-        if (saveDataVal[9] == 0) return false;
+        if (saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_SAVER_VAR] == 0) return false;
 
-        if (saveDataVal[9] <= 2) return true;
+        if (saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_SAVER_VAR] <= 2) return true;
 
         return false;
     }

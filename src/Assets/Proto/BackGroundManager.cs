@@ -38,7 +38,7 @@ public class BackGroundManager : MonoBehaviour
             GameObject clone = (GameObject)Object.Instantiate(Backsprite.gameObject);
             clone.transform.parent = this.transform;
 
-            clone.transform.localPosition = new Vector3(i * 513, 648, 5 + (i* 0.01f));
+            clone.transform.localPosition = new Vector3(i * GameConst.BACK_GROUND_SIZE, 648, 5 + (i* 0.01f));
             clone.name = "Back" + i;
 
             objs[i] = clone;
@@ -58,7 +58,7 @@ public class BackGroundManager : MonoBehaviour
             objsNightSprite[i].gameObject.SetActive(false);
 
             clone.transform.parent = this.transform;
-            clone.transform.localPosition = new Vector3(i * 1026, 834, 8 + (i * 0.01f));
+            clone.transform.localPosition = new Vector3(i * GameConst.BACK_GROUND_SORA_SIZE, 834, 8 + (i * 0.01f));
             clone.name = "BackSora" + i;
             objsSora[i] = clone;
         }
@@ -106,8 +106,8 @@ public class BackGroundManager : MonoBehaviour
             int backIndex = -1;
             float size = 0.0f;
 
-            if (i == 0) size = 513;
-            else size = 1026;
+            if (i == 0) size = GameConst.BACK_GROUND_SIZE;
+            else size = GameConst.BACK_GROUND_SORA_SIZE;
 
             for (int j = 0; j < count; j++)
             {

@@ -33,7 +33,7 @@ public class BattleManager : MonoBehaviour {
 		nowBattleIndex = 0;
 		nowBattleTargetIndex = 0;
 
-		EnemyObjHikae = new EnemyMove[60];
+		EnemyObjHikae = new EnemyMove[GameConst.MAX_ENEMY];
 
 		for (int i = 0; i < EnemyObjHikae.Length; i++) {
 			EnemyObjHikae[i] = new EnemyMove();
@@ -240,7 +240,7 @@ public class BattleManager : MonoBehaviour {
 
 		Vector3 EnemyPos = enemy.transform.localPosition;
 		EnemyPos.x = x;
-		EnemyPos.y = 515;
+		EnemyPos.y = GameConst.GROUND_Y;
 		enemy.transform.localPosition = EnemyPos;
 	}
 
@@ -411,7 +411,7 @@ public class BattleManager : MonoBehaviour {
 	}
 
 	public void playerStartResult() {
-		playerObj.transform.localPosition = new Vector3(-100, 280, 0);
+		playerObj.transform.localPosition = new Vector3(-100, GameConst.GROUND_RESURT_Y, 0);
 
 		Vector3 cameraPos = GameCamera.transform.localPosition;
 		cameraPos.x = 0;
@@ -443,7 +443,7 @@ public class BattleManager : MonoBehaviour {
 					EnemyObjHikae[i].setResultLeft(true);
 					EnemyObjHikae[i].transform.localScale = new Vector3(1, 1, 1);
 				}
-				EnemyObjHikae[i].transform.localPosition = new Vector3(resultRandomX, 280 + Random.Range(0, 240), Random.Range(-20, 20));
+				EnemyObjHikae[i].transform.localPosition = new Vector3(resultRandomX, GameConst.GROUND_RESURT_Y + Random.Range(0, 240), Random.Range(-20, 20));
 				EnemyObjHikae[i].setKamaeWait(EnemyObjHikae[i].getkamae());
 				main.UpdateNowBattleIndex();
 				kaisu++;

@@ -172,7 +172,7 @@ public class WebApi : MonoBehaviour
     void RankingGetter()
     {
 
-        if (SaveLoad.MySystemData.saveDataVal[3] <= -1)
+        if (SaveLoad.MySystemData.saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_ID] <= -1)
         {
             StartCoroutine(FirstCreate());
         }
@@ -239,8 +239,8 @@ public class WebApi : MonoBehaviour
 
                 index++;
             }
-            SaveSystemData.RANKING[] ranking = new SaveSystemData.RANKING[30];
-            for (int i = 0; i < 30; i++)
+            SaveSystemData.RANKING[] ranking = new SaveSystemData.RANKING[GameConst.MAX_TOP_RANKING];
+            for (int i = 0; i < GameConst.MAX_TOP_RANKING; i++)
             {
                 ranking[i] = new SaveSystemData.RANKING();
                 ranking[i].id = -1;
@@ -249,7 +249,7 @@ public class WebApi : MonoBehaviour
                 ranking[i].rank = 0;
                 ranking[i].Slash = 0;
             }
-            for (int i = 0; i < 30;i++ )
+            for (int i = 0; i < GameConst.MAX_TOP_RANKING;i++ )
             {
                 if (i >= rankingData.Count) break;
                 ranking[i] = rankingData[i];
@@ -332,8 +332,8 @@ public class WebApi : MonoBehaviour
            
             
             
-            SaveSystemData.RANKING[] ranking = new SaveSystemData.RANKING[30];
-            for (int i = 0; i < 30; i++)
+            SaveSystemData.RANKING[] ranking = new SaveSystemData.RANKING[GameConst.MAX_RANKING_MY];
+            for (int i = 0; i < GameConst.MAX_RANKING_MY; i++)
             {
                 ranking[i] = new SaveSystemData.RANKING();
                 ranking[i].id = -1;
@@ -343,7 +343,7 @@ public class WebApi : MonoBehaviour
                 ranking[i].Slash = 0;
             }
 
-            for (int i = 0; i < 30; i++)
+            for (int i = 0; i < GameConst.MAX_RANKING_MY; i++)
             {
                 if (i >= rankingData.Count) break;
                 ranking[i] = rankingData[i];
@@ -395,7 +395,7 @@ public class WebApi : MonoBehaviour
 
             string get_text = Encoding.GetEncoding("utf-8").GetString(www.bytes);
             Library.LogNumber("get_text " + get_text, 3);
-            SaveLoad.MySystemData.saveDataVal[9] = int.Parse(get_text);
+            SaveLoad.MySystemData.saveDataVal[(int)SaveLoad.SAVE_KIND.KIND_SAVER_VAR] = int.Parse(get_text);
             SaveLoad.SaveAll();
 
         }

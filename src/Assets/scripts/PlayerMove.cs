@@ -135,8 +135,8 @@ public class PlayerMove : CharaMain {
         if (dead) {
             SoundManager.main.Play(SoundManager.SOUND_TYPE.ori_damage);
 
-            float hpDa = -1.2f * damagePar;
-            hpUp(hpDa, 0.1f);
+            float hpDa = -GameConst.ENEMY_ATTACK_DAMAGE * damagePar;
+            hpUp(hpDa, GameConst.DAMAGE_SP_UP);
         }
     }
     public void DamageAddClear() {
@@ -194,7 +194,7 @@ public class PlayerMove : CharaMain {
     /// </summary>
     /// <returns></returns>
     public float DeadPoint() {
-        return (-300) + BattleManager.main.getStageSizeBack();
+        return GameConst.DEAD_POINT + BattleManager.main.getStageSizeBack();
     }
 
     /// <summary>
@@ -202,7 +202,7 @@ public class PlayerMove : CharaMain {
     /// </summary>
     /// <returns></returns>
     public float SpecialPoint() {
-        return 21500 + BattleManager.main.getStageSizeBack();
+        return GameConst.SP_POINT + BattleManager.main.getStageSizeBack();
     }
 
     /// <summary>
@@ -234,7 +234,7 @@ public class PlayerMove : CharaMain {
     /// </summary>
     void spDown() {
         if (StageManager.main.getScene() != StageManager.STAGE_SCENE.BATTLE_SCENE) return;
-        if (sp > 0) sp -= Time.deltaTime * 0.025f;
+        if (sp > 0) sp -= Time.deltaTime * GameConst.SP_DOWN;
     }
 
 
@@ -352,11 +352,11 @@ public class PlayerMove : CharaMain {
             BattleManager.main.BattleEnd();
             setKamae(EnemyStatus.NOW_KAMAE.DAMAGE);
             setKamaeAnime(EnemyStatus.NOW_KAMAE.DAMAGE);
-        } else if (hp >= 1) {
-            hp = 1;
+        } else if (hp >= MAX_HP) {
+            hp = MAX_HP;
         }
 
-        if (hp > 0 && sp >= 1) {
+        if (hp > 0 && sp >= MAX_SP) {
             sp = 0;
             goSpecial = false;
             BattleManager.main.specialBattle();

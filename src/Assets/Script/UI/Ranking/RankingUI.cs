@@ -103,7 +103,7 @@ public class RankingUI : UIBase {
 		NameButtonSetting ();
 
 		//ランキング情報の取得。
-		RankingData = new SaveSystemData.RANKING[30];
+		RankingData = new SaveSystemData.RANKING[GameConst.MAX_TOP_RANKING];
 		if (NowMode == TOP_MODE) {
 			RankingData = SaveLoad.MySystemData.getTopRanking();
 		} else {
@@ -192,10 +192,10 @@ public class RankingUI : UIBase {
 	// リスト作成。
 	void listCreate()
 	{
-		RankObjClone = new ViewLabels[30];
+		RankObjClone = new ViewLabels[GameConst.MAX_TOP_RANKING];
 
 		//30作る。
-		for(int i=0;i<30;i++)
+		for(int i=0;i<GameConst.MAX_TOP_RANKING;i++)
 		{
 			//データ作成。
 			ViewLabels tempCrate = (ViewLabels)Object.Instantiate (DeadObjOriginal);
@@ -224,7 +224,7 @@ public class RankingUI : UIBase {
 	void updateList()
 	{
 		//ランキング情報の取得。
-		RankingData = new SaveSystemData.RANKING[30];
+		RankingData = new SaveSystemData.RANKING[GameConst.MAX_TOP_RANKING];
 		if (NowMode == TOP_MODE) {
 			RankingData = SaveLoad.MySystemData.getTopRanking();
 		} else {
@@ -232,7 +232,7 @@ public class RankingUI : UIBase {
 		}
 
 		//リストごとに。
-		for (int i=0; i<30; i++) {
+		for (int i=0; i<GameConst.MAX_TOP_RANKING; i++) {
 
 			//もし自分のランクだったら。
 			bool flag = false;
@@ -383,14 +383,14 @@ public class RankingUI : UIBase {
 		//スコアボタン。ポップアップ。
 		ScoreDetail.onClick.Clear ();
 		ScoreDetail.onClick.Add (new EventDelegate (delegate () {
-			float temp = (float)SaveLoad.MySystemData.getDeadNum() / 5000.0f + 1.0f;
+			float temp = (float)SaveLoad.MySystemData.getDeadNum() / GameConst.DEAD_ENEMY_BAI + 1.0f;
 			samuraiLib.ButtonEffect(ScoreDetail.transform);
 			temp = (float)Library.ToRoundDown(temp,2);
 
 			DialogBase.main.DialogOpen("MaxKill          " + SaveLoad.MySystemData.getHighScore() + " ×" +
 			                           "\nMaxTitle         " + samuraiLib.getRankName(SaveLoad.MySystemData.getHighScore()).ScoreBairitu + " ×" +
 			                           "\nCompletion       " + SaveLoad.MySystemData.getDeadVoicePar(false) + " ×" +
-			                           "\nAllKill /" + 5000 + " + 1  " + temp +
+			                           "\nAllKill /" + GameConst.DEAD_ENEMY_BAI + " + 1  " + temp +
 			                           "\n = " + SaveLoad.MySystemData.scoreCreate(),
 			                           true, DialogBase.DIALOG_TYPE.NORMAL
 			                           );

@@ -443,7 +443,7 @@ public class TitleUI : UIBase {
         base.OpenMove();
         initUI();
 
-        Invoke("adCreate", 1.4f);
+        Invoke("adCreate", GameConst.AD_OPENTIME);
         Library.BeandCloseOnOff(true);
     }
 

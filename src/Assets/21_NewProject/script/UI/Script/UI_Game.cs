@@ -250,7 +250,7 @@ public class UI_Game :UIBase
           float distx = Vector2.Distance(BattleManager.main.getPlayer().transform.localPosition, getEne.transform.localPosition);
 
             //指定範囲より外にいないか調べる
-            if (distx <= 400)
+            if (distx <= GameConst.Target_EnemyHukidasiRange)
             {
                 kamae = BattleManager.main.getTargetEnemyNear().getkamae();
 
@@ -339,13 +339,13 @@ public class UI_Game :UIBase
       float distx = Vector2.Distance(BattleManager.main.getPlayer().transform.localPosition, getEne.transform.localPosition);
 
         //指定範囲より外にいないか調べる
-        if( press && distx >= (520) )
+        if( press && distx >= GameConst.Target_EnemyRange )
         {
             press = false;
             return false;
         }
 
-      if (distx >= (700))
+      if (distx >= GameConst.Target_EnemyRangePush)
         {
             press = false;
             return false;

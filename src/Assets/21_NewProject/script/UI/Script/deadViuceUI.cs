@@ -113,9 +113,9 @@ public class deadViuceUI : UIBase
     private void listCreate()
      {
         //全部のオブジェクトを作成
-       DeadObjClone = new ViewLabels[46];
+       DeadObjClone = new ViewLabels[GameConst.MAX_DEAD_LINE];
 
-        for(int i = 0; i < 46; i ++ )
+        for(int i = 0; i < GameConst.MAX_DEAD_LINE; i ++ )
         {
             ViewLabels row = (ViewLabels)Instantiate(DeadObjOriginal);
 
