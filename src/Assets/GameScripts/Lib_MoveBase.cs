@@ -33,8 +33,7 @@ public class Lib_MoveBase : MonoBehaviour
 
     public static float getDestans(Vector3 my2d, Vector2 target2d) // 対象との距離を割り出す
     {
-        Vector2 myPoi = new Vector2(target2d.x, target2d.y);
-        return Vector2.Distance((Vector2)my2d, myPoi);
+        return Vector2.Distance(my2d, target2d);
     }
 
     // この値の誤差だったら  これを許容する誤差だったら で判定
@@ -61,7 +60,6 @@ public class Lib_MoveBase : MonoBehaviour
 
         float targetRadian = Mathf.Atan2(target.y - my.y, target.x - my.x); // じーろ
         float targetAngle = targetRadian * 180 / Mathf.PI;
-        targetRadian = Mathf.Atan2(target.x - my.x, target.y - my.y); // じーろ
 
         float mx = Mathf.Cos(targetAngle * Mathf.PI / 180.0f) * timerMove(speed);
         float my2 = Mathf.Sin(targetAngle * Mathf.PI / 180.0f) * timerMove(speed);
@@ -112,8 +110,6 @@ public class Lib_MoveBase : MonoBehaviour
     /// <returns></returns>
     private static float timerMove(float speed)
     {
-        float timer = Time.deltaTime; // 60fpsだから　そのフレームにかかった時間になる
-
         return (speed);
     }
 }

@@ -53,8 +53,7 @@ public class Library : MonoBehaviour
         if(DEBUG_LOG_NUMBER <= number)
         {
             debugScore.log += text + "\n";
-            string Text = "DEBUG@@@@@@@@@@@@@@@@@@@@" + text;
-            Debug.Log(Text);
+            Debug.Log("DEBUG@@@@@@@@@@@@@@@@@@@@" + text);
         }
     }
     public static void timeScaleChange(float timeScale)
@@ -134,10 +133,7 @@ public class Library : MonoBehaviour
     /// </summary>
     public static void facebookForWebPlayer()
     {
-        string ff = string.Empty;
-        ff = Library.ANDROID_URL;
-        ff = WWW.EscapeURL(ff);
-        openWebSite("http://www.facebook.com/sharer/sharer.php?u=" + ff);
+        openWebSite("http://www.facebook.com/sharer/sharer.php?u=" + WWW.EscapeURL(ANDROID_URL));
     }
 
     // ツイッター
@@ -159,9 +155,7 @@ public class Library : MonoBehaviour
 
     public static void openReview()
     {
-        string readPath = string.Empty;
-        readPath = ANDROID_URL;
-        openWebSite(readPath);
+        openWebSite(ANDROID_URL);
     }
 
 

@@ -74,7 +74,7 @@ public struct SaveSystemData
 
         if (numFlag) return count;
 
-        float par = (float)count / (float)deadVoiceFlag.Length * 100.0f;
+        float par = (float)count / deadVoiceFlag.Length * 100.0f;
         return (int)par;
     }
 

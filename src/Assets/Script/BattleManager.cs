@@ -36,7 +36,6 @@ public class BattleManager : MonoBehaviour {
 		EnemyObjHikae = new EnemyMove[GameConst.MAX_ENEMY];
 
 		for (int i = 0; i < EnemyObjHikae.Length; i++) {
-			EnemyObjHikae[i] = new EnemyMove();
 			EnemyObjHikae[i] = Instantiate(enemyObjOriginal) as EnemyMove;
 			EnemyObjHikae[i].transform.parent = this.transform;
 			EnemyObjHikae[i].setRandomKamae();
@@ -46,8 +45,6 @@ public class BattleManager : MonoBehaviour {
 
 			EnemyObjHikae[i].setDead(true);
 			EnemyObjHikae[i].gameObject.SetActive(false);
-			Vector3 EnemyPos = EnemyObjHikae[i].transform.localPosition;
-			EnemyObjHikae[i].transform.localPosition = EnemyPos;
 		}
 	}
 

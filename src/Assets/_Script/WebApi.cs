@@ -206,9 +206,6 @@ public class WebApi : MonoBehaviour
                 yield break;
             }
 
-            string get_text = Encoding.GetEncoding("utf-8").GetString(www.bytes);
-
-
             IList jsonList = (IList)Json.Deserialize(www.text);
             if (jsonList == null) yield break;
 
@@ -283,9 +280,6 @@ public class WebApi : MonoBehaviour
             {
                 yield break;
             }
-
-            string get_text = Encoding.GetEncoding("utf-8").GetString(www.bytes);
-
 
             IList jsonList = (IList)Json.Deserialize(www.text);
             if (jsonList == null) yield break;

@@ -89,7 +89,7 @@ public class PlayerMove : CharaMain {
         if (afImageTimer >= 0.1f) {
             EffectMain effect = EffectManager.Instance.effectAdd(EffectConst.EFFECT_TYPE.Afterimage);
             AffterImage afEffect = effect.GetComponent<AffterImage>();
-            int id = ((tk2dSprite)getAnimeBase().charaAnime.GetComponent<tk2dSprite>()).spriteId;
+            int id = getAnimeBase().charaAnime.GetComponent<tk2dSprite>().spriteId;
             afEffect.setPosition(transform.localPosition, transform.localScale, id);
             afImageTimer = 0;
         }
@@ -135,8 +135,7 @@ public class PlayerMove : CharaMain {
         if (dead) {
             SoundManager.main.Play(SoundManager.SOUND_TYPE.ori_damage);
 
-            float hpDa = -GameConst.ENEMY_ATTACK_DAMAGE * damagePar;
-            hpUp(hpDa, GameConst.DAMAGE_SP_UP);
+            hpUp(-GameConst.ENEMY_ATTACK_DAMAGE * damagePar, GameConst.DAMAGE_SP_UP);
         }
     }
     public void DamageAddClear() {

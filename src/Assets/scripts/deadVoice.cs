@@ -24,7 +24,6 @@ public class deadVoice : EffectMain {
         if (EfText == null) {
             EfText = new tk2dTextMesh[5];
             for (int i = 0; i < EfText.Length; i++) {
-                EfText[i] = new tk2dTextMesh();
                 EfText[i] = transform.FindChild("EfText" + (1 + i)).GetComponent<tk2dTextMesh>();
             }
 

@@ -103,7 +103,6 @@ public class RankingUI : UIBase {
 		NameButtonSetting ();
 
 		//ランキング情報の取得。
-		RankingData = new SaveSystemData.RANKING[GameConst.MAX_TOP_RANKING];
 		if (NowMode == TOP_MODE) {
 			RankingData = SaveLoad.MySystemData.getTopRanking();
 		} else {
@@ -198,9 +197,7 @@ public class RankingUI : UIBase {
 		for(int i=0;i<GameConst.MAX_TOP_RANKING;i++)
 		{
 			//データ作成。
-			ViewLabels tempCrate = (ViewLabels)Object.Instantiate (DeadObjOriginal);
-			RankObjClone[i] = new ViewLabels();
-			RankObjClone[i] = tempCrate;
+			RankObjClone[i] = (ViewLabels)Object.Instantiate (DeadObjOriginal);
 			RankObjClone[i].transform.parent = tabel.transform;
 			RankObjClone[i].transform.localPosition = new Vector3 (0, 30 * i, 0);
 			RankObjClone[i].transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
@@ -224,7 +221,6 @@ public class RankingUI : UIBase {
 	void updateList()
 	{
 		//ランキング情報の取得。
-		RankingData = new SaveSystemData.RANKING[GameConst.MAX_TOP_RANKING];
 		if (NowMode == TOP_MODE) {
 			RankingData = SaveLoad.MySystemData.getTopRanking();
 		} else {

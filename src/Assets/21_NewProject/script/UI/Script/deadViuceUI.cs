@@ -142,8 +142,7 @@ public class deadViuceUI : UIBase
             row.sprites[0].color = new Color( brightness ,brightness,brightness);
             //可視処理
 
-            DeadObjClone[i] = new ViewLabels();
-          DeadObjClone[i] = (ViewLabels)row;
+          DeadObjClone[i] = row;
             DeadObjClone[i].transform.parent = tabel.transform;
             DeadObjClone[i].transform.localPosition = new Vector3(0, 30 * i, 0);
             DeadObjClone[i].transform.localScale = new Vector3(1, 1, 1);
