@@ -1,4 +1,4 @@
-// One test a job of the game (shared/design.md, "Jobs"), through host/'s scenes and commands.
+// One test for each part of the game as a player meets it, through host/'s scenes and commands.
 using System.Diagnostics;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The rules and branches the jobs rest on.
+// The rules and branches those parts of the game rest on.
 using System.IO;
 using System.Linq;
 using UnityEngine;
