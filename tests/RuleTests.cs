@@ -100,8 +100,8 @@ public class RuleTests
     }
 
     [Theory]
-    [InlineData("", "please ¥n One or more characters ")]
-    [InlineData("Musashi99", "please ¥n Less than eight characters  ")]
+    [InlineData("", "please \n One or more characters ")]
+    [InlineData("Musashi99", "please \n Less than eight characters  ")]
     [InlineData("侍Ken", "Kanji Prohibition！")]
     [InlineData("Ken!", "Sign Prohibition！")]
     [InlineData("Kenかタ9", null)]

@@ -73,7 +73,7 @@ public class AnimeBase : MonoBehaviour {
 		anime += kamae.ToString() + "_Wait";
 
 		// 同じ種類なら対象外
-		if (charaAnime.name == anime) {
+		if (charaAnime.IsPlaying(anime)) {
 			return;
 		}
 
@@ -102,7 +102,7 @@ public class AnimeBase : MonoBehaviour {
 		anime += kamae.ToString() + "_Walk";
 		
 		// 同じ種類なら対象外
-		if (charaAnime.name == anime) {
+		if (charaAnime.IsPlaying(anime)) {
 			return;
 		}
 		
@@ -135,7 +135,7 @@ public class AnimeBase : MonoBehaviour {
 		anime += kamae.ToString() + "_Dead";
 		
 		// 同じ種類なら対象外
-		if (charaAnime.name == anime) {
+		if (charaAnime.IsPlaying(anime)) {
 			return;
 		}
 		

@@ -32,7 +32,7 @@ public class CharaMain : MonoBehaviour {
 	void Awake () {
 
 		// 自分のクラスを作る
-		status = new CharaStatus ();
+		status = gameObject.AddComponent<CharaStatus> ();
 
 		anime = GetComponent <AnimeBase> ();
 
@@ -68,7 +68,7 @@ public class CharaMain : MonoBehaviour {
 
 	public void setKamaeAnime(EnemyStatus.NOW_KAMAE kamae) {
 		// 同じアニメならスルーする
-		if (anime.name == kamae.ToString ()) {
+		if (anime.charaAnime.IsPlaying ((isEnemy ? "Enemy_" : status.kind + "_") + kamae)) {
 			return;
 		}
 

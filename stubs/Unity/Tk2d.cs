@@ -49,6 +49,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
         if (Sprite != null) Sprite.SetSprite(name);
     }
     public void Stop() => Playing = false;
+    public bool IsPlaying(string name) => Playing && clipName == name;
 }
 
 public class tk2dCamera : MonoBehaviour { }

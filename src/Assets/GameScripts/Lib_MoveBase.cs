@@ -16,7 +16,7 @@ public class Lib_MoveBase : MonoBehaviour
     // 対象角度を回転
     public static Transform setAngleZ(Transform transform, float z) 
     {
-        transform.eulerAngles = new Vector3(transform.localRotation.x, transform.localRotation.y, z);
+        transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, z);
         return transform;
     }
     // 対象との距離を割り出す

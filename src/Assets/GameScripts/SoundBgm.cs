@@ -27,7 +27,7 @@ public class SoundBgm : MonoBehaviour
         {
             if (end)
             {
-                feadval -= Time.fixedDeltaTime / 3f;
+                feadval -= Time.unscaledDeltaTime / 3f;
                 audios[0].volume = feadval;
                 audios[1].volume = feadval;
                 if (feadval <= 0) { stop(); return; }
@@ -48,6 +48,7 @@ public class SoundBgm : MonoBehaviour
 	public void playBgm(GameEnum.SOUND_TYPE_BGM sound)
 	{
 		play = true;
+		end = false;
 		nawSound = 0;
 		nawType = sound;
 		for (int i = 0; i < clips.Length; i++)

@@ -135,7 +135,7 @@ public class StageManager : MonoBehaviour {
 
 	void battleEndMove() {
 
-		battleEndTime += Time.fixedDeltaTime;
+		battleEndTime += Time.unscaledDeltaTime;
 		Library.timeScaleChange(0);
 
 		if (battleEndTime >= 2.5f) {

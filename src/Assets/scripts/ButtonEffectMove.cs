@@ -11,7 +11,7 @@ public class ButtonEffectMove : MonoBehaviour {
         UISprite sprite = GetComponent<UISprite>();
         //前回と同じ画像は出さない
         while (true) {
-            int rand = Random.Range(0, 3);
+            int rand = Random.Range(0, 4);
             if (rand == oldTap) {
             }
             else {
@@ -44,7 +44,7 @@ public class ButtonEffectMove : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         if (scene == 0) {
-            float step = Time.fixedDeltaTime * 6;
+            float step = Time.unscaledDeltaTime * 6;
             Vector3 scale = transform.localScale;
             if (scale.x == 0) {
                 SoundManager.main.Play(SoundManager.SOUND_TYPE.button5);
@@ -59,7 +59,7 @@ public class ButtonEffectMove : MonoBehaviour {
                 return;
             }
         } else if (scene == 1) {
-            float step = Time.fixedDeltaTime * 6;
+            float step = Time.unscaledDeltaTime * 6;
             Vector3 scale = transform.localScale;
 
             scale.x -= step;

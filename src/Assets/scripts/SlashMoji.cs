@@ -58,7 +58,7 @@ public class SlashMoji : EffectMain {
                 moveX[0] = Random.Range(-5, -50);
                 moveX[1] = Random.Range(5, 50);
                 moveY[0] = Random.Range(400, 60);
-                moveY[1] = Random.Range(-400, 60);
+                moveY[1] = Random.Range(-400, -60);
                 break;
             case EnemyStatus.NOW_KAMAE.TUKI:
                 TukibObjBase.SetActive(true);

@@ -306,6 +306,7 @@ public class RankingUI : UIBase {
 		
 		//状態変更。
 		scene = RANKING_SCENE.START;
+		resultTimer = 0.0f;
 	}
 
 	// Update is called once per frame
@@ -438,14 +439,14 @@ public class RankingUI : UIBase {
 
 				//一文字もなかったら元の名前。
 				if(keyboardPass.text.Length <= 0){
-					DialogBase.main.DialogOpen("please ¥n One or more characters ", false, DialogBase.DIALOG_TYPE.NORMAL);
+					DialogBase.main.DialogOpen("please \n One or more characters ", false, DialogBase.DIALOG_TYPE.NORMAL);
 					SoundManager.main.Play(SoundManager.SOUND_TYPE.Buzzer);
 				}
 				//九文字以上だとやり直し。
 				else if(keyboardPass.text.Length >= 9)
 				{
 					keyboardPass.text = NameLabel.text;
-					DialogBase.main.DialogOpen("please ¥n Less than eight characters  ", false, DialogBase.DIALOG_TYPE.NORMAL);
+					DialogBase.main.DialogOpen("please \n Less than eight characters  ", false, DialogBase.DIALOG_TYPE.NORMAL);
 					SoundManager.main.Play(SoundManager.SOUND_TYPE.Buzzer);
 				}
 				//漢字を使用したとき。

@@ -43,7 +43,7 @@ public class TitleHelp : MonoBehaviour {
             StartButton.enabled = true;
             StartButton.onClick.Add(new EventDelegate(delegate () {
                 TitleUI.main.TitleGoStart();
-                samuraiLib.ButtonEffect(BackButton.transform);
+                samuraiLib.ButtonEffect(StartButton.transform);
                 close();
             }));
 

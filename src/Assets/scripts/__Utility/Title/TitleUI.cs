@@ -371,7 +371,7 @@ public class TitleUI : UIBase {
                     alp = 0;
                     Zanzou[i].gameObject.SetActive(false);
                 }
-                Zanzou[i].color = new Color(1, 1, 1, alp);
+                Zanzou[i].color = new Color(0, 0, 0, alp);
             }
         }
     }

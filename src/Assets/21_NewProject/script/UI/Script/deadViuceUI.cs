@@ -172,6 +172,7 @@ public class deadViuceUI : UIBase
     {
         Library.timeScaleChange(1);
         scene = DEAD_SCENE.START;
+        resultTimer = 0;
     }
 
     //---------------------------------------------------------------
