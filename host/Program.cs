@@ -14,11 +14,11 @@ public static class Commands
         switch (words.Length == 0 ? "" : words[0])
         {
             case "": break;
-            case "wait": Frames(Seconds(arg)); break;
+            case "wait": if (!Seconds(arg, out float wait)) goto default; Frames(wait); break;
             case "tap": Tap(arg, 0); break;
-            case "hold": Tap(arg.Split(' ')[0], Seconds(arg.Split(' ').Last())); break;
+            case "hold": if (!Seconds(arg.Split(' ').Last(), out float held)) goto default; Tap(arg.Split(' ')[0], held); break;
             case "click": Engine.Press(); Engine.Frame(); Engine.Release(); Engine.Frame(); break;
-            case "key": Engine.Key(Enum.Parse<KeyCode>(arg, true)); Engine.Frame(); break;
+            case "key": if (!Enum.TryParse(arg, true, out KeyCode key)) goto default; Engine.Key(key); Engine.Frame(); break;
             case "type": Engine.Type(arg); Engine.Frame(); break;
             case "pause": Engine.Pause(); break;
             case "look": Look(); break;
@@ -28,7 +28,7 @@ public static class Commands
         return true;
     }
 
-    static float Seconds(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+    static bool Seconds(string s, out float seconds) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds);
     static void Frames(float seconds) { for (int i = 0; i < (int)Math.Round(seconds * 60); i++) Engine.Frame(); }
 
     // The finger goes down on the button (its onClick runs) and stays for the given time.
